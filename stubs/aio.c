@@ -535,7 +535,7 @@ void aioNMgrIob_BeginManage(MGR* i_pNodeMgr)
 {
 	if (i_pNodeMgr->pLink != NULL)
 	{
-		fprintf(stderr, "aio: manager: BeginManage, node ids 1 to %u set\n", i_pNodeMgr->cntNode);
+		fputs("aio: manager: BeginManage\n", stderr);
 		i_pNodeMgr->bStarted = 1;
 		i_pNodeMgr->cntPktSend++;
 		i_pNodeMgr->pLink->Status.cntSend++;
