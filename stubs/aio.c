@@ -278,11 +278,8 @@ static void* g_pNodes = NULL;
 
 static void* Add(void** io_ppHead, void* i_pItem)
 {
-	if (i_pItem != NULL)
-	{
-		*(void**)i_pItem = *io_ppHead;
-		*io_ppHead = i_pItem;
-	}
+	*(void**)i_pItem = *io_ppHead;
+	*io_ppHead = i_pItem;
 	return i_pItem;
 }
 
