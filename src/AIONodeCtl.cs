@@ -12,24 +12,24 @@ namespace Garvetra.Aio
 
         public unsafe AIO_NCTL* m_pNodeCtl = null;
 
-        [DllImport("aio")]
+        [DllImport(dllName)]
         public unsafe static extern void aioNodeCtl_Destroy(AIO_NCTL* i_pNodeCtl);
 
-        [DllImport("aio")]
+        [DllImport(dllName)]
         public static extern unsafe int aioNodeCtl_GetState(AIO_NCTL* i_pNodeCtl);
 
-        [DllImport("aio")]
+        [DllImport(dllName)]
         [return: MarshalAs(UnmanagedType.I1)]
         public unsafe static extern bool aioNodeCtl_IsReady(AIO_NCTL* i_pNodeCtl, int i_State);
 
-        [DllImport("aio")]
+        [DllImport(dllName)]
         [return: MarshalAs(UnmanagedType.I1)]
         public unsafe static extern bool aioNodeCtl_IsError(AIO_NCTL* i_pNodeCtl, int i_State);
 
         /// <summary>
         /// Static and takes no handle, so one call covers every device at once.
         /// </summary>
-        [DllImport("aio")]
+        [DllImport(dllName)]
         public unsafe static extern void aioNodeCtl_UpdateDevicesStatus();
 
         public unsafe aioNodeCtl(AIO_NCTL* i_pNodeCtl)

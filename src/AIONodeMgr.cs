@@ -12,17 +12,17 @@ namespace Garvetra.Aio
 
         public unsafe AIO_NMGR* m_pNodeMgr = null;
 
-        [DllImport("aio")]
+        [DllImport(dllName)]
         public static extern unsafe void aioNodeMgr_Destroy(AIO_NMGR* i_pNodeMgr);
 
-        [DllImport("aio")]
+        [DllImport(dllName)]
         public static extern unsafe int aioNodeMgr_GetState(AIO_NMGR* i_pNodeMgr);
 
-        [DllImport("aio")]
+        [DllImport(dllName)]
         [return: MarshalAs(UnmanagedType.I1)]
         public static extern unsafe bool aioNodeMgr_IsReady(AIO_NMGR* i_pNodeMgr, int i_State);
 
-        [DllImport("aio")]
+        [DllImport(dllName)]
         [return: MarshalAs(UnmanagedType.I1)]
         public static extern unsafe bool aioNodeMgr_IsError(AIO_NMGR* i_pNodeMgr, int i_State);
 

@@ -17,10 +17,10 @@ namespace Garvetra.Aio
         public unsafe AIO_SCI* m_pSci = null;
         public COMMSTATUS m_CommStatus;
 
-        [DllImport("aio")]
+        [DllImport(dllName)]
         public static extern unsafe void aioSci_Destroy(AIO_SCI* i_pSci);
 
-        [DllImport("aio")]
+        [DllImport(dllName)]
         public unsafe static extern void aioSci_GetCommStatus(AIO_SCI* i_pSci, ref COMMSTATUS o_CommStatus);
 
         public unsafe aioSci(AIO_SCI* i_pSci)

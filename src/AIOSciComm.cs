@@ -13,7 +13,7 @@ namespace Garvetra.Aio
         {
         }
 
-        [DllImport("aio")]
+        [DllImport(dllName)]
         public unsafe static extern AIO_SCI_COMM* aioSciComm_OpenB8PNS1(uint i_Port, uint i_BaudRate);
 
         public static aioSciComm OpenB8PNS1(uint i_Port, uint i_BaudRate)

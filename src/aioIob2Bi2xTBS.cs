@@ -12,43 +12,43 @@ namespace Garvetra.Aio
 
         public DEVSTATUS m_DevStatus;
 
-        [DllImport("aio-iob2_video")]
+        [DllImport(dllName)]
         public unsafe static extern AIO_IOB2_BI2X_TBS* aioIob2Bi2xTBS_Create(AIO_NMGR_IOB2* i_pNodeMgr, uint i_DevId);
 
-        [DllImport("aio-iob2_video")]
+        [DllImport(dllName)]
         public unsafe static extern void aioIob2Bi2xTBS_GetDeviceStatus(AIO_IOB2_BI2X_TBS* i_pNodeCtl, ref DEVSTATUS o_DevStatus);
 
-        [DllImport("aio-iob2_video")]
+        [DllImport(dllName)]
         public unsafe static extern void aioIob2Bi2xTBS_IoReset(AIO_IOB2_BI2X_TBS* i_pNodeCtl, uint i_bfIoReset);
 
-        [DllImport("aio-iob2_video")]
+        [DllImport(dllName)]
         public unsafe static extern void aioIob2Bi2xTBS_SetWatchDogTimer(AIO_IOB2_BI2X_TBS* i_pNodeCtl, byte i_Count);
 
-        [DllImport("aio-iob2_video")]
+        [DllImport(dllName)]
         public unsafe static extern void aioIob2Bi2xTBS_ControlCoinBlocker(AIO_IOB2_BI2X_TBS* i_pNodeCtl, uint i_Slot, bool i_bOpen);
 
-        [DllImport("aio-iob2_video")]
+        [DllImport(dllName)]
         public unsafe static extern void aioIob2Bi2xTBS_AddCounter(AIO_IOB2_BI2X_TBS* i_pNodeCtl, uint i_Counter, uint i_Count);
 
-        [DllImport("aio-iob2_video")]
+        [DllImport(dllName)]
         public unsafe static extern void aioIob2Bi2xTBS_SetAmpVolume(AIO_IOB2_BI2X_TBS* i_pNodeCtl, uint i_Amp, uint i_Volume);
 
-        [DllImport("aio-iob2_video")]
+        [DllImport(dllName)]
         public unsafe static extern void aioIob2Bi2xTBS_EnableUsbCharger(AIO_IOB2_BI2X_TBS* i_pNodeCtl, bool i_bEnable);
 
-        [DllImport("aio-iob2_video")]
+        [DllImport(dllName)]
         public unsafe static extern void aioIob2Bi2xTBS_SetIrLed(AIO_IOB2_BI2X_TBS* i_pNodeCtl, bool i_bOn);
 
-        [DllImport("aio-iob2_video")]
+        [DllImport(dllName)]
         public unsafe static extern void aioIob2Bi2xTBS_SetButton0Lamp(AIO_IOB2_BI2X_TBS* i_pNodeCtl, bool i_bOn);
 
-        [DllImport("aio-iob2_video")]
+        [DllImport(dllName)]
         public unsafe static extern void aioIob2Bi2xTBS_SetIccrLed(AIO_IOB2_BI2X_TBS* i_pNodeCtl, uint i_RGB);
 
-        [DllImport("aio-iob2_video")]
+        [DllImport(dllName)]
         public unsafe static extern void aioIob2Bi2xTBS_SetStickLed(AIO_IOB2_BI2X_TBS* i_pNodeCtl, uint i_RGB);
 
-        [DllImport("aio-iob2_video")]
+        [DllImport(dllName)]
         public unsafe static extern void aioIob2Bi2xTBS_SetTapeLedData(AIO_IOB2_BI2X_TBS* i_pNodeCtl, uint i_TapeLed, [MarshalAs(UnmanagedType.LPArray, SizeConst = 1024)] byte[] i_pData);
 
         public unsafe aioIob2Bi2xTBS(AIO_IOB2_BI2X_TBS* i_pNodeCtl) : base((AIO_IOB2_BI2X_AC1*)i_pNodeCtl)

@@ -12,34 +12,34 @@ namespace Garvetra.Aio
 
         public DEVSTATUS m_DevStatus;
 
-        [DllImport("aio-iob2_video")]
+        [DllImport(dllName)]
         public unsafe static extern AIO_IOB2_BI2X_UJK* aioIob2Bi2xUJK_Create(AIO_NMGR_IOB2* i_pNodeMgr, uint i_DevId);
 
-        [DllImport("aio-iob2_video")]
+        [DllImport(dllName)]
         public unsafe static extern void aioIob2Bi2xUJK_GetDeviceStatus(AIO_IOB2_BI2X_UJK* i_pNodeCtl, ref DEVSTATUS o_DevStatus);
 
-        [DllImport("aio-iob2_video")]
+        [DllImport(dllName)]
         public unsafe static extern void aioIob2Bi2xUJK_IoReset(AIO_IOB2_BI2X_UJK* i_pNodeCtl, uint i_bfIoReset);
 
-        [DllImport("aio-iob2_video")]
+        [DllImport(dllName)]
         public unsafe static extern void aioIob2Bi2xUJK_SetWatchDogTimer(AIO_IOB2_BI2X_UJK* i_pNodeCtl, byte i_Count);
 
-        [DllImport("aio-iob2_video")]
+        [DllImport(dllName)]
         public unsafe static extern void aioIob2Bi2xUJK_ControlCoinBlocker(AIO_IOB2_BI2X_UJK* i_pNodeCtl, uint i_Slot, bool i_bOpen);
 
-        [DllImport("aio-iob2_video")]
+        [DllImport(dllName)]
         public unsafe static extern void aioIob2Bi2xUJK_AddCounter(AIO_IOB2_BI2X_UJK* i_pNodeCtl, uint i_Counter, uint i_Count);
 
-        [DllImport("aio-iob2_video")]
+        [DllImport(dllName)]
         public unsafe static extern void aioIob2Bi2xUJK_SetAmpVolume(AIO_IOB2_BI2X_UJK* i_pNodeCtl, uint i_Amp, uint i_Volume);
 
-        [DllImport("aio-iob2_video")]
+        [DllImport(dllName)]
         public unsafe static extern void aioIob2Bi2xUJK_SetSkillButtonLamp(AIO_IOB2_BI2X_UJK* i_pNodeCtl, bool i_bOn);
 
-        [DllImport("aio-iob2_video")]
+        [DllImport(dllName)]
         public unsafe static extern void aioIob2Bi2xUJK_SetIccrLed(AIO_IOB2_BI2X_UJK* i_pNodeCtl, uint i_RGB);
 
-        [DllImport("aio-iob2_video")]
+        [DllImport(dllName)]
         public unsafe static extern void aioIob2Bi2xUJK_SetTapeLedData(AIO_IOB2_BI2X_UJK* i_pNodeCtl, uint i_TapeLed, [MarshalAs(UnmanagedType.LPArray, SizeConst = 1024)] byte[] i_pData);
 
         public unsafe aioIob2Bi2xUJK(AIO_IOB2_BI2X_UJK* i_pNodeCtl) : base((AIO_IOB2_BI2X_AC1*)i_pNodeCtl)

@@ -11,7 +11,7 @@ namespace Garvetra.Aio
 
         public aioNMgrIob.NODEINFO m_NodeInfo;
 
-        [DllImport("aio-iob")]
+        [DllImport(dllName)]
         public static extern unsafe void aioNCtlIob_GetNodeInfo(AIO_NCTL_IOB* i_pNodeCtl, ref aioNMgrIob.NODEINFO o_NodeInfo);
 
         public unsafe aioNCtlIob(AIO_NCTL_IOB* i_pNodeCtl) : base((AIO_NCTL*)i_pNodeCtl)

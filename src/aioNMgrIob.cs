@@ -13,13 +13,13 @@ namespace Garvetra.Aio
 
         public COMMSTATUS m_CommStatus;
 
-        [DllImport("aio-iob")]
+        [DllImport(dllName)]
         public unsafe static extern AIO_NMGR_IOB* aioNMgrIob_Create(AIO_SCI* i_pSci, uint i_bfMode);
 
-        [DllImport("aio-iob")]
+        [DllImport(dllName)]
         public unsafe static extern void aioNMgrIob_GetCommStatus(AIO_NMGR_IOB* i_pNodeMgr, ref COMMSTATUS o_CommStatus);
 
-        [DllImport("aio-iob")]
+        [DllImport(dllName)]
         public unsafe static extern void aioNMgrIob_BeginManage(AIO_NMGR_IOB* i_pNodeMgr);
 
         public unsafe aioNMgrIob(AIO_NMGR_IOB* i_pNodeMgr) : base((AIO_NMGR*)i_pNodeMgr)

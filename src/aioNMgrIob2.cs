@@ -10,7 +10,7 @@ namespace Garvetra.Aio
     {
         private const string dllName = "aio-iob";
 
-        [DllImport("aio-iob")]
+        [DllImport(dllName)]
         public unsafe static extern AIO_NMGR_IOB2* aioNMgrIob2_Create(AIO_SCI* i_pSci, uint i_bfMode);
 
         public unsafe aioNMgrIob2(AIO_NMGR_IOB2* i_pNodeMgr) : base((AIO_NMGR_IOB*)i_pNodeMgr)
