@@ -635,16 +635,16 @@ namespace Garvetra.Aio
 		[StructLayout(LayoutKind.Sequential)]
 		public struct SETTING
 		{
-			[MarshalAs(UnmanagedType.ByValArray, SizeConst = 4)]
+			[MarshalAs(UnmanagedType.ByValArray, SizeConst = (int)SLOT.SLOT_MAX)]
 			public SETTING_COIN[] m_aCoin;
-			[MarshalAs(UnmanagedType.ByValArray, SizeConst = 4)]
+			[MarshalAs(UnmanagedType.ByValArray, SizeConst = (int)COUNTER.COUNTER_MAX)]
 			public SETTING_COUNTER[] m_aCounter;
-			[MarshalAs(UnmanagedType.ByValArray, SizeConst = 4)]
+			[MarshalAs(UnmanagedType.ByValArray, SizeConst = (int)AMP.AMP_MAX)]
 			public SETTING_AMPVOL[] m_aAmpVol;
 			/// <summary>
-			/// Eight entries, one per tape LED channel, matching TAPELED_CH_MAX.
+			/// One entry per tape LED channel.
 			/// </summary>
-			[MarshalAs(UnmanagedType.ByValArray, SizeConst = 8)]
+			[MarshalAs(UnmanagedType.ByValArray, SizeConst = (int)aioIob2Bi2x.CONSTVAL.TAPELED_CH_MAX)]
 			public ushort[] m_aTapeLed;
 			public ushort m_IoInterval;
 			public byte m_TestFirm;
@@ -664,16 +664,15 @@ namespace Garvetra.Aio
 			public byte OutputCounter;
 			public byte IoResetCounter;
 			public byte TapeLedCounter;
-			[MarshalAs(UnmanagedType.ByValArray, SizeConst = 8)]
+			[MarshalAs(UnmanagedType.ByValArray, SizeConst = (int)aioIob2Bi2x.CONSTVAL.TAPELED_CH_MAX)]
 			public byte[] TapeLedRate;
 			public INPUT Input;
 			public INPUTDATA InputData;
 			public OUTPUTDATA OutputData;
 			/// <summary>
-			/// Holds ICNPIN_HIST samples; the size constant is written out and must stay equal to
-			/// that value.
+			/// Holds ICNPIN_HIST samples.
 			/// </summary>
-			[MarshalAs(UnmanagedType.ByValArray, SizeConst = 20)]
+			[MarshalAs(UnmanagedType.ByValArray, SizeConst = (int)CONSTVAL.ICNPIN_HIST)]
 			public ICNPIN[] ICnPinHist;
 		};
 
