@@ -23,7 +23,7 @@ namespace Garvetra.Aio
                 AIO_SCI_COMM* pSciComm = aioSciComm_OpenB8PNS1(i_Port, i_BaudRate);
                 // A null handle from the native open means the port could not be opened, and the
                 // caller gets null.
-                if ((pSciComm != null))
+                if (pSciComm != null)
                 {
                     aioSciComm aio_sci_comm = new aioSciComm(pSciComm);
                     if (aio_sci_comm != null)

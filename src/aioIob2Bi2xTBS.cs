@@ -62,7 +62,7 @@ namespace Garvetra.Aio
                 // The manager must be an IOB2 manager; its base handle is cast back to the IOB2
                 // type.
                 AIO_IOB2_BI2X_TBS* pNodeCtl = aioIob2Bi2xTBS_Create((AIO_NMGR_IOB2*)i_pNodeMgr.m_pNodeMgr, i_DevId);
-                if ((pNodeCtl != null))
+                if (pNodeCtl != null)
                 {
                     aioIob2Bi2xTBS aio_iob2_x_tbs = new aioIob2Bi2xTBS(pNodeCtl);
                     if (aio_iob2_x_tbs != null)

@@ -52,7 +52,7 @@ namespace Garvetra.Aio
             {
                 // Expects an IOB2 manager; its base handle is cast back to the IOB2 type.
                 AIO_IOB2_BI2X_UJK* pNodeCtl = aioIob2Bi2xUJK_Create((AIO_NMGR_IOB2*)i_pNodeMgr.m_pNodeMgr, i_DevId);
-                if ((pNodeCtl != null))
+                if (pNodeCtl != null)
                 {
                     aioIob2Bi2xUJK aio_iob2_x_ujk = new aioIob2Bi2xUJK(pNodeCtl);
                     if (aio_iob2_x_ujk != null)

@@ -36,7 +36,7 @@ namespace Garvetra.Aio
             {
                 // MODEFLAG is passed as its bit value; 0 turns off every listed mode.
                 AIO_NMGR_IOB* pNodeMgr = aioNMgrIob_Create(i_pSci.m_pSci, (uint)i_bfMode);
-                if ((pNodeMgr != null))
+                if (pNodeMgr != null)
                 {
                     aioNMgrIob aio_manager_iob = new aioNMgrIob(pNodeMgr);
                     if (aio_manager_iob != null)

@@ -22,7 +22,7 @@ namespace Garvetra.Aio
             unsafe
             {
                 AIO_NMGR_IOB2* pNodeMgr = aioNMgrIob2_Create(i_pSci.m_pSci, (uint)i_bfMode);
-                if ((pNodeMgr != null))
+                if (pNodeMgr != null)
                 {
                     aioNMgrIob2 aio_manager_iob2 = new aioNMgrIob2(pNodeMgr);
                     if (aio_manager_iob2 != null)
